@@ -275,6 +275,8 @@ public class PlayScript : MonoBehaviour {
 			}
 		}
 		
+		CheckKeyboard();
+		
 		if(SelMenuFunction > 0)
 		{
 			switch(SelMenuFunction) {
@@ -536,7 +538,9 @@ public class PlayScript : MonoBehaviour {
 			MoveEnableVal = 2.0f;
 		}
 		
-		if (CheckTouchTime >= 0){
+		// The touch delay holds the mouse only while fingers are down; with no touch, CheckTouch
+		// re-arms it every frame.
+		if (Input.touchCount > 0 && CheckTouchTime >= 0){
 			CheckTouchTime -= Time.deltaTime;
 			return;
 		}
