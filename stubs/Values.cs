@@ -236,7 +236,7 @@ namespace UnityEngine
 
 		static float Degrees(double rad)
 		{
-			double d = rad * 180.0 / Math.PI % 360.0;
+			double d = rad * 180.0 / Math.PI % 360.0 + 0.0;
 			if(d < 0) d += 360.0;
 			return d >= 359.9999 ? 0f : (float)d;
 		}
