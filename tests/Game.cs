@@ -44,18 +44,19 @@ static class Game
 		Host.Run(3f);
 	}
 
-	// Page 0's first level played with another layout.
-	public static void PlayLayout(string layout)
+	// A level of page 0 played with another layout.
+	public static void PlayLayout(string layout, int level = 0)
 	{
-		string level = LevelMapTableOne.TabDef[0];
-		LevelMapTableOne.TabDef[0] = layout;
+		string[] table = level < 20 ? LevelMapTableOne.TabDef : LevelMapTableTwo.TabDef;
+		string kept = table[level % 20];
+		table[level % 20] = layout;
 		try
 		{
-			Play(0, 0);
+			Play(0, level);
 		}
 		finally
 		{
-			LevelMapTableOne.TabDef[0] = level;
+			table[level % 20] = kept;
 		}
 	}
 
