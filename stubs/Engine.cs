@@ -141,14 +141,14 @@ namespace UnityEngine
 			return g;
 		}
 
-		// One line per object: "name x y z Component...", '.' naming the root.
+		// One line per object: "name x y z Component...", '.' naming the root; '#' starts a comment.
 		static GameObject LoadPrefab(string path, string[] lines)
 		{
 			GameObject root = Prefab(path.Substring(path.LastIndexOf('/') + 1));
 			foreach(string line in lines)
 			{
 				string[] f = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-				if(f.Length < 4) continue;
+				if(f.Length < 4 || f[0].StartsWith("#")) continue;
 				GameObject g = root;
 				if(f[0] != ".")
 				{

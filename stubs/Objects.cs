@@ -192,8 +192,7 @@ namespace UnityEngine
 		internal override Component CloneFor(GameObject owner)
 		{
 			Component copy = (Component)Activator.CreateInstance(GetType(), true);
-			foreach(FieldInfo f in GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-				if(f.DeclaringType != typeof(Behaviour)) f.SetValue(copy, f.GetValue(this));
+			foreach(FieldInfo f in GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) f.SetValue(copy, f.GetValue(this));
 			return copy;
 		}
 
