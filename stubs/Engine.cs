@@ -80,7 +80,7 @@ namespace UnityEngine
 		public static void LogError(object message)
 		{
 			Console.Error.WriteLine("Error: " + message);
-			lock(Host.Errors) Host.Errors.Add(message.ToString());
+			Host.Errors.Add(message.ToString());
 		}
 	}
 
@@ -112,16 +112,13 @@ namespace UnityEngine
 		// file; any other path is missing art and gives the blank placeholder, about a tile.
 		public static Object Load(string path)
 		{
-			lock(loaded)
-			{
-				if(loaded.TryGetValue(path, out Object asset)) return asset;
-				string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
-				if(File.Exists(file + ".png")) asset = new Texture2D(path);
-				else if(File.Exists(file + ".prefab")) asset = LoadPrefab(path, File.ReadAllLines(file + ".prefab"));
-				else asset = Placeholder(path);
-				loaded[path] = asset;
-				return asset;
-			}
+			if(loaded.TryGetValue(path, out Object asset)) return asset;
+			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
+			if(File.Exists(file + ".png")) asset = new Texture2D(path);
+			else if(File.Exists(file + ".prefab")) asset = LoadPrefab(path, File.ReadAllLines(file + ".prefab"));
+			else asset = Placeholder(path);
+			loaded[path] = asset;
+			return asset;
 		}
 
 		static GameObject Prefab(string name)

@@ -198,17 +198,14 @@ namespace UnityEngine
 
 		internal static MethodInfo FindMethod(Type type, string name)
 		{
-			lock(methods)
+			if(!methods.TryGetValue((type, name), out MethodInfo m))
 			{
-				if(!methods.TryGetValue((type, name), out MethodInfo m))
-				{
-					for(Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-						m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-							.FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
-					methods[(type, name)] = m;
-				}
-				return m;
+				for(Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+					m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+						.FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1);
+				methods[(type, name)] = m;
 			}
+			return m;
 		}
 
 		internal void Invoke(string callback)
