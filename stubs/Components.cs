@@ -82,7 +82,7 @@ namespace UnityEngine
 		// A unit box scaled by the transform.
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 
-		internal override Component CloneFor(GameObject owner)
+		internal override Component Clone()
 		{
 			Renderer r = (Renderer)MemberwiseClone();
 			if(mat != null) r.mat = new Material(mat.name) { color = mat.color };

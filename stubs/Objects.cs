@@ -99,7 +99,7 @@ namespace UnityEngine
 			if(name.Contains('/'))
 			{
 				string[] parts = name.Split(new[] { '/' }, 2);
-				GameObject root = Host.roots.FirstOrDefault(g => g.name == parts[0] && !g.destroyed);
+				GameObject root = Host.roots.FirstOrDefault(g => g.name == parts[0]);
 				Transform t = root == null ? null : root.transform.Find(parts[1]);
 				found = t == null ? null : t.gameObject;
 			}
@@ -110,7 +110,6 @@ namespace UnityEngine
 			return found != null && found.activeInHierarchy ? found : null;
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
@@ -139,7 +138,7 @@ namespace UnityEngine
 			foreach(Component c in components)
 			{
 				if(c is Transform) continue;
-				Component copy = c.CloneFor(g);
+				Component copy = c.Clone();
 				copy.gameObject = g;
 				g.components.Add(copy);
 			}
@@ -172,7 +171,7 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 
 		// A copy for a clone of the object; the stand-in's own components keep their settings.
-		internal virtual Component CloneFor(GameObject owner) { return (Component)MemberwiseClone(); }
+		internal virtual Component Clone() { return (Component)MemberwiseClone(); }
 	}
 
 	public class Behaviour : Component
@@ -189,7 +188,7 @@ namespace UnityEngine
 		public static void print(object message) { Debug.Log(message); }
 
 		// A script's copy gets its own fresh fields, with the public (inspector) fields copied over.
-		internal override Component CloneFor(GameObject owner)
+		internal override Component Clone()
 		{
 			Component copy = (Component)Activator.CreateInstance(GetType(), true);
 			foreach(FieldInfo f in GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) f.SetValue(copy, f.GetValue(this));
@@ -314,7 +313,5 @@ namespace UnityEngine
 			}
 			return t;
 		}
-
-		internal override Component CloneFor(GameObject owner) { throw new InvalidOperationException(); }
 	}
 }

@@ -114,22 +114,21 @@ public class RuleTests
 	{
 		Game.Fresh();
 		// Two stacks of four: only their tops are free, so a removal may leave two tops of two faces.
+		GameObject[] Tops() => Game.Tiles().GroupBy(t => Game.Cell(t)[0]).Select(s => s.OrderBy(t => Game.Cell(t)[2]).Last()).ToArray();
 		bool seen = false;
 		for(int game = 0; game < 30 && !seen; game++)
 		{
 			Game.PlayLayout("#.#-/#.#-/#.#-/#.#-/z");
 			while(MakeCube.CardAmount > 0 && !seen)
 			{
-				GameObject[] tops = Game.Tiles().GroupBy(t => Game.Cell(t)[0]).Select(s => s.OrderBy(t => Game.Cell(t)[2]).Last()).ToArray();
-				Game.RemovePair(tops);
+				Game.RemovePair(Tops());
 				seen = MakeCube.CardAmount > 0 && MakeCube.enPairAmounmt == 0;
 			}
 		}
 		Assert.True(seen);
 		Host.Run(2.5f);
 		Assert.True(MakeCube.enPairAmounmt > 0);
-		GameObject[] now = Game.Tiles().GroupBy(t => Game.Cell(t)[0]).Select(s => s.OrderBy(t => Game.Cell(t)[2]).Last()).ToArray();
-		Assert.Equal(Game.Face(now[0]), Game.Face(now[1]));
+		Assert.Equal(Game.Face(Tops()[0]), Game.Face(Tops()[1]));
 		Game.NoErrors();
 	}
 
