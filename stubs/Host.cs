@@ -39,14 +39,8 @@ namespace UnityEngine
 			pendingScene = null;
 			SceneName = name;
 			Building = true;
-			try
-			{
-				scenes[name]();
-			}
-			finally
-			{
-				Building = false;
-			}
+			scenes[name]();
+			Building = false;
 			foreach(GameObject g in roots.ToList()) g.WakeTree();
 		}
 
