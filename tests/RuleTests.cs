@@ -188,6 +188,7 @@ public class RuleTests
 		Host.Run(11f);
 		string board = string.Join(" ", Game.Tiles().Select(t => t.name));
 		Game.ClickGui("Gui/pbp_hint0");
+		Host.Run(0.6f);
 		Game.ClickGui("Gui/pbp_reshuffle0");
 		Host.Run(2.5f);
 		Assert.Empty(Game.Shown("MjboxHint"));
