@@ -54,7 +54,7 @@ public static class Program
 				Host.SetAxis(a[1], Number(a[2]));
 				break;
 			case "touch":
-				Host.SetTouches(a.Count < 5 ? new Vector2[0] : new[] { Screen(a[1], a[2]), Screen(a[3], a[4]) });
+				Host.SetTouches(a.Count < 5 ? new Vector2[0] : new[] { ScreenPoint(a[1], a[2]), ScreenPoint(a[3], a[4]) });
 				break;
 			case "key":
 				Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1]));
@@ -79,11 +79,11 @@ public static class Program
 
 	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-	static Vector2 Screen(string x, string y) { return new Vector2(Number(x), UnityEngine.Screen.height - Number(y)); }
+	static Vector2 ScreenPoint(string x, string y) { return new Vector2(Number(x), Screen.height - Number(y)); }
 
 	static void Mouse(List<string> a, bool held)
 	{
-		Host.SetMouse(Screen(a[1], a[2]), held);
+		Host.SetMouse(ScreenPoint(a[1], a[2]), held);
 		Host.Step();
 	}
 
@@ -111,7 +111,7 @@ public static class Program
 
 	static void Look()
 	{
-		int h = UnityEngine.Screen.height;
+		int h = Screen.height;
 		Console.WriteLine("scene " + Host.SceneName);
 		foreach(DrawnItem d in Host.Drawn)
 			Console.WriteLine("{0} \"{1}\" ({2:F0}, {3:F0}, {4:F0}, {5:F0})", d.Kind, d.Text, d.Rect.x, d.Rect.y, d.Rect.width, d.Rect.height);
@@ -126,7 +126,7 @@ public static class Program
 			foreach(Renderer ren in UnityEngine.Object.FindObjectsOfType(typeof(Renderer)))
 			{
 				Vector3 p = cam.WorldToScreenPoint(ren.transform.position);
-				if(p.z <= cam.nearClipPlane || p.x < r.x * UnityEngine.Screen.width || p.x > (r.x + r.width) * UnityEngine.Screen.width
+				if(p.z <= cam.nearClipPlane || p.x < r.x * Screen.width || p.x > (r.x + r.width) * Screen.width
 					|| p.y < r.y * h || p.y > (r.y + r.height) * h) continue;
 				Console.WriteLine("  {0} {1} ({2:F0}, {3:F0})", ren.name, ren.material.name, p.x, h - p.y);
 			}

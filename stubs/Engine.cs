@@ -121,9 +121,10 @@ namespace UnityEngine
 			return asset;
 		}
 
-		static GameObject Prefab(string name)
+		// Outside the scene, named after the last part of its path.
+		static GameObject Prefab(string path)
 		{
-			GameObject g = new GameObject(name);
+			GameObject g = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
 			Host.roots.Remove(g);
 			g.inScene = false;
 			return g;
@@ -131,7 +132,7 @@ namespace UnityEngine
 
 		static GameObject Placeholder(string path)
 		{
-			GameObject g = Prefab(path.Substring(path.LastIndexOf('/') + 1));
+			GameObject g = Prefab(path);
 			g.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
 			g.AddComponent<Renderer>().material = new Material(path);
 			g.AddComponent<BoxCollider>();
@@ -141,7 +142,7 @@ namespace UnityEngine
 		// One line per object: "name x y z Component...", '.' naming the root; '#' starts a comment.
 		static GameObject LoadPrefab(string path, string[] lines)
 		{
-			GameObject root = Prefab(path.Substring(path.LastIndexOf('/') + 1));
+			GameObject root = Prefab(path);
 			foreach(string line in lines)
 			{
 				string[] f = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);

@@ -44,6 +44,15 @@ static class Game
 		Host.Run(3f);
 	}
 
+	// The level select on a page and level, once its preview is built.
+	public static void Select(int page, int level)
+	{
+		MenuScript.SelPage = page;
+		MenuScript.SelLevel = level;
+		Load("LevelType2");
+		Host.Run(0.2f);
+	}
+
 	// A level of page 0 played with another layout.
 	public static void PlayLayout(string layout, int level = 0)
 	{

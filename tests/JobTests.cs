@@ -67,10 +67,7 @@ public class JobTests
 		Game.Fresh();
 		PlayerPrefs.SetFloat("RecordTimeC0_3", 65.5f);
 		PlayerPrefs.SetInt("RecordCountC0_3", 2);
-		MenuScript.SelPage = 0;
-		MenuScript.SelLevel = 3;
-		Game.Load("LevelType2");
-		Host.Run(0.2f);
+		Game.Select(0, 3);
 		Assert.Equal("Level:4   Best:01:05 (2)", Game.Message());
 
 		Game.Send("LevelType2", "OnButtonRight");
@@ -88,10 +85,7 @@ public class JobTests
 	public void LevelPreviewShowsTheLevelsTilesInTheBox()
 	{
 		Game.Fresh();
-		MenuScript.SelPage = 1;
-		MenuScript.SelLevel = 0;
-		Game.Load("LevelType2");
-		Host.Run(0.2f);
+		Game.Select(1, 0);
 		Camera preview = GameObject.Find("SubLevelDialog0/Camera").GetComponent<Camera>();
 		Assert.Equal(Game.Count(LevelTableC10.TabDef[0]), Game.Shown("Mjbox_").Count);
 		foreach(GameObject cell in Game.Shown("Mjbox_"))

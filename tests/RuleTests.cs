@@ -136,14 +136,11 @@ public class RuleTests
 	public void LevelSelectStepsWrapAndJumpsClamp()
 	{
 		Game.Fresh();
-		MenuScript.SelPage = 0;
-		MenuScript.SelLevel = 0;
-		Game.Load("LevelType2");
+		Game.Select(0, 0);
 		Game.Press(KeyCode.Escape);
 		Assert.Equal("Menu", Host.SceneName);
 
-		Game.Load("LevelType2");
-		Host.Run(0.2f);
+		Game.Select(0, 0);
 		string Press(string button)
 		{
 			Game.Send("LevelType2", button);
