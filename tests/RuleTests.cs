@@ -35,9 +35,20 @@ public class RuleTests
 				Assert.InRange(MakeCube.CardAmount, level == 0 ? 2 : Game.Count(pages[page][level - 1]), 136);
 				Assert.True(MakeCube.enPairAmounmt > 0);
 				Game.NoErrors();
+
+				// No tile stands over an empty cell: a '#' has a tile below it, an '@' (half a column
+				// to the left) tiles at its column and the one before.
+				string[][] layers = pages[page][level].Split('/').Select(l => l.Split('-')).ToArray();
+				for(int z = 1; z < layers.Length; z++)
+					for(int y = 0; y < layers[z].Length; y++)
+						for(int x = 0; x < layers[z][y].Length; x++)
+							if(Tile(layers[z], x, y))
+								Assert.True(Tile(layers[z - 1], x, y) && (layers[z][y][x] == '#' || Tile(layers[z - 1], x - 1, y)), $"page {page} level {level}: ({x},{y},{z})");
 			}
 		}
 	}
+
+	static bool Tile(string[] rows, int x, int y) { return y < rows.Length && x >= 0 && x < rows[y].Length && (rows[y][x] == '#' || rows[y][x] == '@'); }
 
 	static void Finish(float seconds)
 	{
