@@ -204,6 +204,12 @@ public class MakeCube : MonoBehaviour
 	void StartFile(int rel)
 	{
 		FinalFlag = false;
+		//Remove the level on the board, its masks and hints...
+		for(int i=0;i<MjMastObj.transform.childCount;i++)
+		{
+			Destroy(MjMastObj.transform.GetChild(i).gameObject);
+		}
+		SeledCount = 0;
 		LoadData();
 		CopyLevelBufferFile();
 

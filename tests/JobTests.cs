@@ -266,6 +266,7 @@ public class JobTests
 		Game.Send("Scripts", "StartFile", 0);
 		Host.Run(0.5f);
 		Assert.Equal(Game.Count(File.ReadAllText("mjdef.txt")), MakeCube.CardAmount);
+		Assert.Equal(MakeCube.CardAmount, Game.Tiles().Count);
 		Assert.Equal(3, MakeCube.DefMaxZ);
 		Assert.True(MakeCube.enPairAmounmt > 0);
 		Game.NoErrors();
