@@ -524,11 +524,12 @@ public class MakeCube : MonoBehaviour
 			string SList = input.Trim(delimiterChars);
 
 			FileTabDef0 += SList;
-			if(SList[0] == 'z')
+			if(SList.Length > 0 && SList[0] == 'z')
 			{
 				break;
 			}
 		}
+		sr.Close();
 	}
 	
 	void CopyLevelBufferFile()
@@ -1761,7 +1762,7 @@ public class MakeCube : MonoBehaviour
 		ret = 0;
 		for(k=0;k<DefMaxZ;k++)
 		{
-			if(childCubeObjIdx[SelectOneOnlyX,SelectOneOnlyY,k] <= 0) continue;
+			if(k != SelectOneOnlyZ || childCubeObjIdx[SelectOneOnlyX,SelectOneOnlyY,k] <= 0) continue;
 			
 			for(i=0;i<16;i++)
 			{

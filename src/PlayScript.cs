@@ -481,7 +481,7 @@ public class PlayScript : MonoBehaviour {
 		}
 		
 		if(Input.touchCount == 1) {
-			
+			ScrZoom = false;
 		}
 		else if(Input.touchCount == 2) {
 			
@@ -492,6 +492,11 @@ public class PlayScript : MonoBehaviour {
             ScrTouch1 = Input.GetTouch(1);
 
 			float touchsDistance0 = Vector3.Distance(ScrTouch0.position, ScrTouch1.position);
+			// A new pinch starts from its own distance.
+			if(!ScrZoom) {
+				ScrTouchDistanceo = touchsDistance0;
+				ScrZoom = true;
+			}
 			
 			ScrTouchDistanceDx = touchsDistance0 - ScrTouchDistanceo;
             limit1 = 1.85f;

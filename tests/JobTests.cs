@@ -171,6 +171,7 @@ public class JobTests
 		Host.Run(2f);
 		Assert.Equal(2, Game.Tiles().Count);
 		Assert.All(Game.Tiles(), t => Assert.Equal(0, Game.Cell(t)[2]));
+		Assert.Contains(Game.Tiles(), t => Game.Cell(t).SequenceEqual(new[] { 3, 3, 0 }));
 		Assert.All(Game.Tiles(), t => Assert.Equal(0.34f, t.transform.position.z, 3));
 
 		Game.RemovePair(Game.Tiles().ToArray());
@@ -208,11 +209,11 @@ public class JobTests
 		z = cam.localPosition.z;
 		Host.SetTouches(new Vector2(600, 300), new Vector2(680, 300));
 		Host.Run(0.5f);
-		Host.SetTouches(new Vector2(560, 300), new Vector2(720, 300));
+		Host.SetTouches(new Vector2(520, 300), new Vector2(760, 300));
 		Host.Run(0.2f);
 		Host.SetTouches();
 		Host.Step();
-		Assert.True(cam.localPosition.z > z + 0.5f);
+		Assert.Equal(z + 0.8f, cam.localPosition.z, 3);
 
 		Vector3 away = new Vector3(640, 600);
 		Host.SetMouse(away, true);
@@ -263,9 +264,13 @@ public class JobTests
 	{
 		Game.Fresh();
 		Game.Play(0, 0);
+		// A line of blanks is skipped.
+		string kept = File.ReadAllText("mjdef.txt");
+		File.WriteAllText("mjdef.txt", "   \n" + kept);
 		Game.Send("Scripts", "StartFile", 0);
+		File.WriteAllText("mjdef.txt", kept);
 		Host.Run(0.5f);
-		Assert.Equal(Game.Count(File.ReadAllText("mjdef.txt")), MakeCube.CardAmount);
+		Assert.Equal(Game.Count(kept), MakeCube.CardAmount);
 		Assert.Equal(MakeCube.CardAmount, Game.Tiles().Count);
 		Assert.Equal(3, MakeCube.DefMaxZ);
 		Assert.True(MakeCube.enPairAmounmt > 0);
