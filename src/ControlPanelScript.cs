@@ -119,12 +119,12 @@ public class ControlPanelScript : MonoBehaviour {
 			
 			// Buttons hidden on click reappear 0.2 s later.
 			if(SelPbTime <= 0) {
-				BottonShowRestoreAll();
+				ButtonShowRestoreAll();
 			}
 		}
 	}
 	
-	private void BottonShowRestoreAll() {
+	private void ButtonShowRestoreAll() {
 
 		for(int i = 0;i < MenuObjectCount;i++) {
 			// Shuffle (3) and hint (4) stay hidden once used up.
@@ -214,7 +214,7 @@ public class ControlPanelScript : MonoBehaviour {
 			PanelPosChangeFlag = false;
 		}
 		// Shows cards followed by pairs in brackets.
-		DialogTextMesh[1].text = "" + MakeCube.CardAmount + "(" + MakeCube.enPairAmounmt + ")" + "\n";
+		DialogTextMesh[1].text = "" + MakeCube.CardAmount + "(" + MakeCube.enPairAmount + ")" + "\n";
 		
 		DialogTextMesh[2].text = ""+PlayScript.CurrentScore;
 	}

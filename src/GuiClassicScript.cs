@@ -171,7 +171,7 @@ public class GuiClassicScript : MonoBehaviour
 		GUI.Button(new Rect(GuiLeftPanelStartX, GuiLeftPanelStartY, GuiLeftPanelWidth, GuiLeftPanelHeight), String.Empty, gsLeftPanel);
 		
 		GUI.Label(new Rect(GuiLabelStartX[0], GuiLabelStartY[0], 100, 150), SelLevel1 + String.Empty, smallFont);
-		GUI.Label(new Rect(GuiLabelStartX[1], GuiLabelStartY[1], 100, 150), MakeCube.CardAmount + "(" +  MakeCube.enPairAmounmt + ")", smallFont);
+		GUI.Label(new Rect(GuiLabelStartX[1], GuiLabelStartY[1], 100, 150), MakeCube.CardAmount + "(" +  MakeCube.enPairAmount + ")", smallFont);
 		GUI.Label(new Rect(GuiLabelStartX[2], GuiLabelStartY[2], 100, 150), PlayScript.CurrentRunTimeStr, smallFont);
 		GUI.Label(new Rect(GuiLabelStartX[3], GuiLabelStartY[3], 100, 150), PlayScript.RecordCountString, smallFont);
 		GUI.Label(new Rect(GuiLabelStartX[4], GuiLabelStartY[4], 100, 150), PlayScript.RecordTimeString, smallFont);

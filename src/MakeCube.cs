@@ -59,7 +59,7 @@ public class MakeCube : MonoBehaviour
 		int enPairHitY2 = -1;
 		int enPairHitZ2 = -1;
 
-		public static int enPairAmounmt = 0;
+		public static int enPairAmount = 0;
 		bool CheckAllEnPairFlag = false;
 		
 		public static bool FinalFlag = false;
@@ -331,7 +331,7 @@ public class MakeCube : MonoBehaviour
 				// runs once the move has settled.
 				if(Count == 1)
 				{
-					Count = CaleZAmount();
+					Count = CalcZAmount();
 					MoveSpeed = 3.25f;
 					MoveTime = 1.2f;
 					BusyTime = 1.2f;
@@ -1160,7 +1160,7 @@ public class MakeCube : MonoBehaviour
 	/// Centres the layout on X. With DefMaxX = 10 (even) and rex = 1, ret = (0-5+1)*0.26 = -1.04;
 	/// an '@' tile is shifted a further half step left.
 	/// </summary>
-	float CaleLocPointX(int rex ,int rez, int check)
+	float CalcLocPointX(int rex ,int rez, int check)
 	{
 		float ret;
 		float step;
@@ -1185,7 +1185,7 @@ public class MakeCube : MonoBehaviour
 	}
 	
 
-	float CaleLocPointY(int rey)
+	float CalcLocPointY(int rey)
 	{
 		float  yy = (rey-1); //for mask...
 		
@@ -1195,7 +1195,7 @@ public class MakeCube : MonoBehaviour
 	}
 
 	
-	float CaleLocPointZ(int rez)
+	float CalcLocPointZ(int rez)
 	{
 	   float zz;
 
@@ -1248,9 +1248,9 @@ public class MakeCube : MonoBehaviour
 					if(childCubeObjLoc[i,j,k] == '@') dup = 1;
 					if(dup < 0) continue;
 
-					z = CaleLocPointX(i,k,dup);	
-					y = CaleLocPointY(j);
-					x = CaleLocPointZ(k);	
+					z = CalcLocPointX(i,k,dup);	
+					y = CalcLocPointY(j);
+					x = CalcLocPointZ(k);	
    
 					j0 = TabDefBuf[ii];
 					
@@ -1396,10 +1396,10 @@ public class MakeCube : MonoBehaviour
 		
 		int ii = 0;
 		
-		z = CaleLocPointX(0,0,0);	
-		y = CaleLocPointY(0);
+		z = CalcLocPointX(0,0,0);	
+		y = CalcLocPointY(0);
 		
-		x = CaleLocPointZ(0);	
+		x = CalcLocPointZ(0);	
 		
 		pos = new Vector3(z, y, x);
 		
@@ -1425,10 +1425,10 @@ public class MakeCube : MonoBehaviour
 		childCubeMask0.transform.parent = MjMastObj.transform;
 		
 
-		z = CaleLocPointX(0,0,0);	
-		y = CaleLocPointY(0);
+		z = CalcLocPointX(0,0,0);	
+		y = CalcLocPointY(0);
 		
-		x = CaleLocPointZ(0);	
+		x = CalcLocPointZ(0);	
 		
 		pos = new Vector3(z, y, x);
 		quatAng.eulerAngles = new Vector3 (0f,0f,0f);
@@ -1624,9 +1624,9 @@ public class MakeCube : MonoBehaviour
 					int dup = 0;
 					if(childCubeObjLoc[ii,jj,kk] == 64) dup = 1;
 					
-					z = CaleLocPointX(ii,kk,dup);
-					y = CaleLocPointY(jj);
-					x = CaleLocPointZ(kk);
+					z = CalcLocPointX(ii,kk,dup);
+					y = CalcLocPointY(jj);
+					x = CalcLocPointZ(kk);
 					Vector3 pos = new Vector3(z , y , x);
 					pos = pos+MjMastObj.transform.position;
 					
@@ -1680,9 +1680,9 @@ public class MakeCube : MonoBehaviour
 						int dup = 0;
 						if(childCubeObjLoc[cx,cy,cz]== 64) dup = 1;
 						
-						posX = CaleLocPointX(cx , cz , dup);
-						posY = CaleLocPointY(cy);
-						posZ = CaleLocPointZ(cz);
+						posX = CalcLocPointX(cx , cz , dup);
+						posY = CalcLocPointY(cy);
+						posZ = CalcLocPointZ(cz);
 						pos = new Vector3(posX , posY , posZ);
 						pos = pos+MjMastObj.transform.position;
 																	
@@ -1733,7 +1733,7 @@ public class MakeCube : MonoBehaviour
 	/// When only one tile is free, it is moved down to layer 0 at the first empty cell listed in
 	/// SetArea around it, giving the player another free tile. Returns the number of tiles moved.
 	/// </summary>
-	int CaleZAmount()
+	int CalcZAmount()
 	{
 		int ret = 0;
 		
@@ -1781,9 +1781,9 @@ public class MakeCube : MonoBehaviour
 				childCubeObjType[(int)Xdz,(int)Ydz,0] = childCubeObjType[SelectOneOnlyX,SelectOneOnlyY,k];
 				childCubeObjIdx[SelectOneOnlyX,SelectOneOnlyY,k] = -1;
 			
-				x = CaleLocPointX((int)Xdz,0,0);	
-				y = CaleLocPointY((int)Ydz);
-				z = CaleLocPointZ(0);	
+				x = CalcLocPointX((int)Xdz,0,0);	
+				y = CalcLocPointY((int)Ydz);
+				z = CalcLocPointZ(0);	
 				pos = new Vector3(x, y, z);
 
 	
@@ -1820,9 +1820,9 @@ public class MakeCube : MonoBehaviour
 		}
 		dup = 0;
 		if(childCubeObjLoc[enPairHitX1 , enPairHitY1 , enPairHitZ1 ] == 64) dup = 1;
-		x = CaleLocPointX(enPairHitX1 , enPairHitZ1 , dup);
-		y = CaleLocPointY(enPairHitY1);
-		z = CaleLocPointZ(enPairHitZ1);
+		x = CalcLocPointX(enPairHitX1 , enPairHitZ1 , dup);
+		y = CalcLocPointY(enPairHitY1);
+		z = CalcLocPointZ(enPairHitZ1);
 		pos = new Vector3(x , y , z);
 		pos = pos+MjMastObj.transform.position;
 		
@@ -1850,9 +1850,9 @@ public class MakeCube : MonoBehaviour
 		}
 		dup = 0;
 		if(childCubeObjLoc[enPairHitX2 , enPairHitY2 , enPairHitZ2 ] == 64) dup = 1;
-		x = CaleLocPointX(enPairHitX2 , enPairHitZ2 , dup);
-		y = CaleLocPointY(enPairHitY2);
-		z = CaleLocPointZ(enPairHitZ2);
+		x = CalcLocPointX(enPairHitX2 , enPairHitZ2 , dup);
+		y = CalcLocPointY(enPairHitY2);
+		z = CalcLocPointZ(enPairHitZ2);
 		pos = new Vector3(x , y , z);
 		pos = pos+MjMastObj.transform.position;
 
@@ -1909,7 +1909,7 @@ public class MakeCube : MonoBehaviour
 
 	/// <summary>
 	/// Marks every free tile in EnChk and returns how many there are. The last free tile is kept in
-	/// SelectOneOnly for CaleZAmount.
+	/// SelectOneOnly for CalcZAmount.
 	/// </summary>
 	int MaskCanbeSelect()
 	{
@@ -2079,7 +2079,7 @@ public class MakeCube : MonoBehaviour
 	/// Finds another free tile of the same face not already paired. TempB marks both tiles so that
 	/// each counts in at most one pair; the pair is kept for the hint.
 	/// </summary>
-	bool CheckGropEnPair(int selx,int sely,int selz)
+	bool CheckGroupEnPair(int selx,int sely,int selz)
 	{
 		int ret = 0;
 
@@ -2147,7 +2147,7 @@ public class MakeCube : MonoBehaviour
 					if(childCubeObjTempB[i,j,k] == 1) continue;
 			
 					Count++;
-					onCheck = CheckGropEnPair(i,j,k);
+					onCheck = CheckGroupEnPair(i,j,k);
 					if(onCheck == true)
 					{
 						ret++;
@@ -2155,7 +2155,7 @@ public class MakeCube : MonoBehaviour
 				}
 			}
 		}
-		enPairAmounmt = ret;
+		enPairAmount = ret;
 		return ret; 
 	}
 	
@@ -2242,7 +2242,7 @@ public class MakeCube : MonoBehaviour
 
 				if(CardAmount == 0)
 				{
-					enPairAmounmt = 0;
+					enPairAmount = 0;
 					SeledCount = 0;	//for BusyTime...
 					BusyTime = 2.00f;
 					FinalDelayTime = 0.5f;

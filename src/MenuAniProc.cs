@@ -174,7 +174,7 @@ public class MenuAniProc : MonoBehaviour
 		DefMaxZ = DefMaZ;
 	}
 
-	float CaleLocPointX(int rex,int rez,int check)
+	float CalcLocPointX(int rex,int rez,int check)
 	{
 		float dif;
 		rex -= 1;
@@ -197,7 +197,7 @@ public class MenuAniProc : MonoBehaviour
 	}
 
 
-	float CaleLocPointY(int rey)
+	float CalcLocPointY(int rey)
 	{
 		rey -= 1;
 
@@ -207,7 +207,7 @@ public class MenuAniProc : MonoBehaviour
 	}
 
 
-	float CaleLocPointZ(int rez)
+	float CalcLocPointZ(int rez)
 	{
 		rez -= 1;
 		float dif = (-(rez*MasterStepZ));  
@@ -255,9 +255,9 @@ public class MenuAniProc : MonoBehaviour
 						continue;
 					}
 					
-					tx = CaleLocPointX(i,w,q2);
-					ty = CaleLocPointY(k);
-					tz = CaleLocPointZ(w);
+					tx = CalcLocPointX(i,w,q2);
+					ty = CalcLocPointY(k);
+					tz = CalcLocPointZ(w);
 					// Each tile gets a random face from all 34 names in TabDefName.
 					int rk = Random.Range(0,34);
 					vector3 = new Vector3(tx,ty,tz); 

@@ -17,7 +17,7 @@ public class MenuScript : MonoBehaviour
 	GameObject manager; 
 	GameObject managerMenu; 
 	
-	private string Langauge;
+	private string Language;
 	private float RateWH;
 	GUIStyle gs99 = new GUIStyle();
 	
@@ -100,8 +100,8 @@ public class MenuScript : MonoBehaviour
 		Scale2 *= DevScale;
 		RateWH = (float)Screen.width/(float)Screen.height;
 		
-		Langauge = StartScript.Langauge;
-		Debug.Log("Lang = "+Langauge);
+		Language = StartScript.Language;
+		Debug.Log("Lang = "+Language);
 		
 		InitMenuStyle();
 		

@@ -121,7 +121,7 @@ public class PlayScript : MonoBehaviour {
 	float[] GuiImageHeight = new float[10];
 	float[] GuiLabelStartX = new float[10];
 	float[] GuiLabelStartY = new float[10];
-	float[] GuiLabeltWidth = new float[10];
+	float[] GuiLabelWidth = new float[10];
 	float[] GuiLabelHeight = new float[10];
 	float[] GuiPbStartX = new float[10];
 	float[] GuiPbStartY = new float[10];
@@ -240,7 +240,7 @@ public class PlayScript : MonoBehaviour {
 		
 		GuiTitleTextureLoad();
 		GuiTitleHintReshuffleLoad(ReshuffleCount,HintCount);
-		GuiDefinePostion();
+		GuiDefinePosition();
 		
 		EnableTouchFlag = false;
 		
@@ -705,7 +705,7 @@ public class PlayScript : MonoBehaviour {
 	/// Sizes scale with screen width against a 1920 px reference. At 1280 px wide, ScreenRateX is
 	/// about 0.667, which makes the buttons about 85 px square.
 	/// </summary>
-	void GuiDefinePostion() {
+	void GuiDefinePosition() {
 		
 		GuiImageBottomWidth = 2048f * ScreenRateX * 1.2f;
 		GuiImageBottomHeight = 128f * ScreenRateX * 1.2f;
@@ -782,7 +782,7 @@ public class PlayScript : MonoBehaviour {
 		
 		GUI.Label(new Rect(GuiLabelStartX[0], GuiLabelStartY[0], 100, 150),  LevelName, smallFont);
 		
-		GUI.Label(new Rect(GuiLabelStartX[1], GuiLabelStartY[1], 100, 150),  MakeCube.CardAmount + "#" + MakeCube.enPairAmounmt, smallFont);
+		GUI.Label(new Rect(GuiLabelStartX[1], GuiLabelStartY[1], 100, 150),  MakeCube.CardAmount + "#" + MakeCube.enPairAmount, smallFont);
 		
 		GUI.Label(new Rect(GuiLabelStartX[2], GuiLabelStartY[2], 100, 150),  CurrentRunTimeStr, smallFont);
 		GUI.Label(new Rect(GuiLabelStartX[3], GuiLabelStartY[3], 100, 150),  RecordTimeString, smallFont);

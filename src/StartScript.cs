@@ -5,7 +5,7 @@ using UnityEngine;
 /// these scripts.
 /// </summary>
 public class StartScript : MonoBehaviour {
-	public static string Langauge;
+	public static string Language;
 	public static bool InterstitialShowFlag;
 	public static bool InterstitialReloadFlag;
 	public static bool BannerViewReloadFlag;

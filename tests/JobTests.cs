@@ -109,7 +109,7 @@ public class JobTests
 		Assert.Equal(MakeCube.CardAmount, Game.Tiles().Count);
 		Assert.All(Game.Tiles().GroupBy(Game.Face), g => Assert.Equal(0, g.Count() % 2));
 		Assert.Contains(Host.Drawn, d => d.Text == "1");
-		Assert.Contains(Host.Drawn, d => d.Text == MakeCube.CardAmount + "#" + MakeCube.enPairAmounmt);
+		Assert.Contains(Host.Drawn, d => d.Text == MakeCube.CardAmount + "#" + MakeCube.enPairAmount);
 
 		GameObject[] pair = Game.FreePair();
 		int[] a = Game.Cell(pair[0]), b = Game.Cell(pair[1]);
@@ -273,7 +273,7 @@ public class JobTests
 		Assert.Equal(Game.Count(kept), MakeCube.CardAmount);
 		Assert.Equal(MakeCube.CardAmount, Game.Tiles().Count);
 		Assert.Equal(3, MakeCube.DefMaxZ);
-		Assert.True(MakeCube.enPairAmounmt > 0);
+		Assert.True(MakeCube.enPairAmount > 0);
 		Game.NoErrors();
 	}
 
@@ -312,7 +312,7 @@ public class JobTests
 	{
 		Game.Fresh();
 		Game.Play(0, 0);
-		Assert.Equal(MakeCube.CardAmount + "(" + MakeCube.enPairAmounmt + ")\n", Game.Object("PanelCamera/ControlPanel/mess_1").GetComponent<TextMesh>().text);
+		Assert.Equal(MakeCube.CardAmount + "(" + MakeCube.enPairAmount + ")\n", Game.Object("PanelCamera/ControlPanel/mess_1").GetComponent<TextMesh>().text);
 		GameObject button = GameObject.Find("PanelCamera/ControlPanel/pblv_f10");
 		Game.Click(button, GameObject.Find("PanelCamera").GetComponent<Camera>());
 		Assert.Equal(2, ControlPanelScript.SelItemIndex);
@@ -333,7 +333,7 @@ public class JobTests
 	{
 		Game.Fresh();
 		Game.Play(0, 0);
-		Assert.Contains(Host.Drawn, d => d.Kind == "label" && d.Text == MakeCube.CardAmount + "(" + MakeCube.enPairAmounmt + ")");
+		Assert.Contains(Host.Drawn, d => d.Kind == "label" && d.Text == MakeCube.CardAmount + "(" + MakeCube.enPairAmount + ")");
 		Assert.Contains(Host.Drawn, d => d.Kind == "label" && d.Text == PlayScript.CurrentRunTimeStr);
 		Rect item = Host.Drawn.First(d => d.Rect.width == Screen.width / 19.5f).Rect;
 		Game.Click(new Vector3(item.x + 5, Screen.height - item.y - 5));

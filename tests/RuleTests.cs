@@ -33,7 +33,7 @@ public class RuleTests
 				Assert.Equal(Game.Count(pages[page][level]), MakeCube.CardAmount);
 				Assert.Equal(0, MakeCube.CardAmount % 2);
 				Assert.InRange(MakeCube.CardAmount, level == 0 ? 2 : Game.Count(pages[page][level - 1]), 136);
-				Assert.True(MakeCube.enPairAmounmt > 0);
+				Assert.True(MakeCube.enPairAmount > 0);
 				Game.NoErrors();
 
 				// No tile stands over an empty cell: a '#' has a tile below it, an '@' (half a column
@@ -133,12 +133,12 @@ public class RuleTests
 			while(MakeCube.CardAmount > 0 && !seen)
 			{
 				Game.RemovePair(Tops());
-				seen = MakeCube.CardAmount > 0 && MakeCube.enPairAmounmt == 0;
+				seen = MakeCube.CardAmount > 0 && MakeCube.enPairAmount == 0;
 			}
 		}
 		Assert.True(seen);
 		Host.Run(2.5f);
-		Assert.True(MakeCube.enPairAmounmt > 0);
+		Assert.True(MakeCube.enPairAmount > 0);
 		Assert.Equal(Game.Face(Tops()[0]), Game.Face(Tops()[1]));
 		Game.NoErrors();
 	}
