@@ -302,7 +302,7 @@ public class MakeCube : MonoBehaviour
 			BusyTime -= Time.deltaTime;
 		}
 		//for restart...
-		int i,ii;
+		int ii;
 		int Count;
 
 		//Retry Timer...
@@ -364,7 +364,7 @@ public class MakeCube : MonoBehaviour
 	
 	void SetLevel0Init(int amount)
 	{
-		int i,j,w;
+		int i,w;
 		int a,b,c,d;
 		int[] yyyy = new int[42];
 		
@@ -534,8 +534,8 @@ public class MakeCube : MonoBehaviour
 	
 	void CopyLevelBufferFile()
 	{
-		int i,j,ii,jj,kk;
-		int a,b,c,d,e;
+		int i,ii,jj,kk;
+		int a,d,e;
 		
 		int[,,] reary = new int[32,14,12];
 		int Count;
@@ -552,7 +552,6 @@ public class MakeCube : MonoBehaviour
 		}
 		}
 
-		b = 0;
 		d=0;
 		e=0;
         int frac = 0;
@@ -633,8 +632,8 @@ public class MakeCube : MonoBehaviour
 
 	void CopyLevelBufferC0(int rel)
 	{
-		int i,j,ii,jj,kk;
-		int a,b,c,d,e;
+		int i,ii,jj,kk;
+		int a,d,e;
 		int Count;
 		
 		int[,,] reary = new int[32,14,12];
@@ -651,7 +650,6 @@ public class MakeCube : MonoBehaviour
 		}
 		}
 
-		b = 0;
 		d=0;
 		e=0;
 		int frac = 0;
@@ -723,8 +721,8 @@ public class MakeCube : MonoBehaviour
 	
 	void CopyLevelBufferC1(int rel)
 	{
-		int i,j,ii,jj,kk;
-		int a,b,c,d,e;
+		int i,ii,jj,kk;
+		int a,d,e;
 		int Count;
 		
 		int[,,] reary = new int[32,14,12];
@@ -741,7 +739,6 @@ public class MakeCube : MonoBehaviour
 		}
 		}
 
-		b = 0;
 		d=0;
 		e=0;
 		int frac = 0;
@@ -812,8 +809,8 @@ public class MakeCube : MonoBehaviour
 	}
 	void CopyLevelBufferC2(int rel)
 	{
-		int i,j,ii,jj,kk;
-		int a,b,c,d,e;
+		int i,ii,jj,kk;
+		int a,d,e;
 		int Count;
 		
 		int[,,] reary = new int[32,14,12];
@@ -830,7 +827,6 @@ public class MakeCube : MonoBehaviour
 		}
 		}
 
-		b = 0;
 		d=0;
 		e=0;
 		int frac = 0;
@@ -1163,7 +1159,6 @@ public class MakeCube : MonoBehaviour
 	float CalcLocPointX(int rex ,int rez, int check)
 	{
 		float ret;
-		float step;
 	   	rex = rex - 1;	
 		
 		//for Center...
@@ -1388,13 +1383,10 @@ public class MakeCube : MonoBehaviour
 	
 	void CreateMaskCube()
 	{
-		int i,j;
 		float x,y,z;
 		Vector3 pos;
 		
 		Object obj = null;
-		
-		int ii = 0;
 		
 		z = CalcLocPointX(0,0,0);	
 		y = CalcLocPointY(0);
@@ -1656,7 +1648,7 @@ public class MakeCube : MonoBehaviour
 	{
 			float posX,posY,posZ;
 			int cx,cy,cz;
-			int temp = 0, step;
+			int temp = 0;
 			float distance,MoveSpeedEx;
 			Vector3 pos;
 			
@@ -1666,7 +1658,6 @@ public class MakeCube : MonoBehaviour
 			RandomRunedFlag = true;
 			
 			MoveTime -= Time.deltaTime;
-			step = 1;
 			for(cz=0 ; cz < DefMaxZ; cz++)
 			{	
 				for(cy=0 ; cy < DefMaxY; cy++)
@@ -1737,16 +1728,9 @@ public class MakeCube : MonoBehaviour
 	{
 		int ret = 0;
 		
-		int sX;
-		int sY;
-		int sZ;
-		int locX;
-		int locY;
-		int resZ;
-		int SetCount;
 		int temp;
 
-		int i,j,k;
+		int i,k;
 		float x,y,z;
 		Vector3 pos;
 
@@ -2081,8 +2065,6 @@ public class MakeCube : MonoBehaviour
 	/// </summary>
 	bool CheckGroupEnPair(int selx,int sely,int selz)
 	{
-		int ret = 0;
-
 		{
 		int i,j,k;
 		for(k=0;k <DefMaxZ;k++)
@@ -2291,8 +2273,6 @@ void GetTouchedIndexXY(string str)
 {
 	
 	string SS;
-	int i;
-	int ii;
 	
 	//<<<<<<<<<<<<<<<<for Card index >>>>>>>>>>>>>>>...
 	//For GameOb Name to Mannge Data Index...
