@@ -85,14 +85,14 @@ public class ControlPanelScript : MonoBehaviour {
 		}
 		DialogPanelObject = transform.Find (sobj).gameObject;
 		// Below 1.4 aspect (4:3 is 1.33) the panel is shrunk.
-		if((float)RateWH < 1.4f) {
+		if(RateWH < 1.4f) {
 			DialogPanelObject.transform.localScale = new Vector3(0.15f,0.15f,0.15f);
 		}
-		DialogPanelSize = DialogPanelObject.gameObject.GetComponent<Renderer>().bounds.size;
+		DialogPanelSize = DialogPanelObject.GetComponent<Renderer>().bounds.size;
 		Debug.Log ("DialogPanelSize  "+DialogPanelSize+" "+DialogPanelObject);
 		// The measured width is replaced by a fixed inset from the screen edge.
 		DialogPanelSize.x = 0.15f;
-		if((float)RateWH < 1.4f) {
+		if(RateWH < 1.4f) {
 			DialogPanelSize.x = 0.1f;
 		}
 		

@@ -47,7 +47,7 @@ public class FinalProc : MonoBehaviour {
 		Vector3 p;
 		string resname = "Text/text_gameover";
 		p = new Vector3(offsetX,offsetY,-4.900f);			
-		Object p_effectobj = (Object)Resources.Load(resname);
+		Object p_effectobj = Resources.Load(resname);
 		resobj[0] = Instantiate(p_effectobj,p,quatAng) as GameObject;
 		// Tints the text white at half opacity.
 		resobj[0].GetComponent<Renderer>().material.color = new Color(1f,1f,1f,0.5f);

@@ -271,7 +271,7 @@ public class LevelType2Script : MonoBehaviour {
 		GameObject obj;
 		string lvl;
 		lvl = "UiPanel/Message";
-		obj = GameObject.Find(lvl).gameObject;
+		obj = GameObject.Find(lvl);
 		UiMessage = obj.GetComponent<Text>();
 		UiMessage.text = string.Empty;
 	}

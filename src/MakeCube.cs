@@ -1734,8 +1734,8 @@ public class MakeCube : MonoBehaviour
 		float x,y,z;
 		Vector3 pos;
 
-		float Xdz;
-		float Ydz;
+		int Xdz;
+		int Ydz;
 		
 		int[,] SetArea = new int[16,2]{
 			{ 1,1}, {-1,1}, {-1,2}, {-1,-2}, 
@@ -1759,21 +1759,21 @@ public class MakeCube : MonoBehaviour
 				if(Xdz < 1 || Ydz < 1) continue;
 				
 				// Only the bottom layer is filled, and an occupied target is skipped.
-				if(childCubeObjIdx[(int)Xdz,(int)Ydz,0] > 0) continue;
+				if(childCubeObjIdx[Xdz,Ydz,0] > 0) continue;
 				
-				childCubeObjIdx[(int)Xdz,(int)Ydz,0] = childCubeObjIdx[SelectOneOnlyX,SelectOneOnlyY,k];
-				childCubeObjType[(int)Xdz,(int)Ydz,0] = childCubeObjType[SelectOneOnlyX,SelectOneOnlyY,k];
+				childCubeObjIdx[Xdz,Ydz,0] = childCubeObjIdx[SelectOneOnlyX,SelectOneOnlyY,k];
+				childCubeObjType[Xdz,Ydz,0] = childCubeObjType[SelectOneOnlyX,SelectOneOnlyY,k];
 				childCubeObjIdx[SelectOneOnlyX,SelectOneOnlyY,k] = -1;
 			
-				x = CalcLocPointX((int)Xdz,0,0);	
-				y = CalcLocPointY((int)Ydz);
+				x = CalcLocPointX(Xdz,0,0);	
+				y = CalcLocPointY(Ydz);
 				z = CalcLocPointZ(0);	
 				pos = new Vector3(x, y, z);
 
 	
-				temp = childCubeObjIdx[(int)Xdz,(int)Ydz,0];
-				childCubeObjOrgPos [(int)Xdz,(int)Ydz,0] = childCubeObj[temp].transform.position;
-				childCubeObjDistance[(int)Xdz,(int)Ydz,0] = Vector3.Distance ( childCubeObjOrgPos[(int)Xdz,(int)Ydz,0], pos);
+				temp = childCubeObjIdx[Xdz,Ydz,0];
+				childCubeObjOrgPos [Xdz,Ydz,0] = childCubeObj[temp].transform.position;
+				childCubeObjDistance[Xdz,Ydz,0] = Vector3.Distance ( childCubeObjOrgPos[Xdz,Ydz,0], pos);
 				ret++;
 				break;
 			}

@@ -94,11 +94,11 @@ public class MenuScript : MonoBehaviour
 	void Start () 
 	{
 		// UI sizes are scaled against a 720 pixel wide reference screen.
-		DevScale = (float)Screen.width/(float)720f;
+		DevScale = Screen.width/720f;
 		
 		Scale *= DevScale;
 		Scale2 *= DevScale;
-		RateWH = (float)Screen.width/(float)Screen.height;
+		RateWH = (float)Screen.width/Screen.height;
 		
 		Language = StartScript.Language;
 		Debug.Log("Lang = "+Language);

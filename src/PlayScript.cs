@@ -165,7 +165,7 @@ public class PlayScript : MonoBehaviour {
 	}
 	
 	void Start () {
-		RateWH = (float)Screen.width / (float)Screen.height;
+		RateWH = (float)Screen.width / Screen.height;
 		ScreenRateX = Screen.width / 1920f;
 		ScreenRateY = Screen.height / 1108f;
 		
