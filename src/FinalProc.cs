@@ -56,20 +56,11 @@ public class FinalProc : MonoBehaviour {
 	}
 	
 	private void CreateFinalTime(string str) {
-		float offsetX = 0.0f;
-		float offsetY = 0.0f;
-		offsetX = Camera.main.transform.position.x;
-		offsetY = Camera.main.transform.position.y;
-		float offset = 0.6f;
-		offsetX -= offset*3.5f;
-		float InitX = Camera.main.transform.position.x;
-		float InitY = Camera.main.transform.position.y;
 		Vector3 ep = new Vector3(0.0f,0.0f,0.0f);
 		// The explosion is always placed at the world origin.
 		SpecialEffectsScript.Instance.Explosion(ep);
 		
-		quatAng.eulerAngles = new Vector3(-90.0f,0,0);
-		// quatAng ends as (-90, 180, 0), the rotation CreateGameOver uses for later spawns.
+		// (-90, 180, 0) is the rotation CreateGameOver uses for later spawns.
 		quatAng.eulerAngles = new Vector3(-90.0f,180.0f,0);
 	}
 }

@@ -170,7 +170,6 @@ public class LevelType2Script : MonoBehaviour {
 		// before cells are built into it.
 		case 1001:
 			if(StepCount > 0) break;
-			StepCount = -1;
 			RunStep++;
 		    Debug.Log("Start 1001  SelLevel = " + SelLevel);
 			CreateAllCube(SelPage, SelLevel);
@@ -193,7 +192,6 @@ public class LevelType2Script : MonoBehaviour {
 			RunStep = 9999;
 			QuitMode = true;
 			Application.LoadLevel("Menu");
-			RunStep = 9999;
 			break;
 
 		case 11000:
@@ -213,16 +211,14 @@ public class LevelType2Script : MonoBehaviour {
 
 	void ReadRecord(int ret){
 		int k;
-        int pidx;
         string tstr;
 		// Only slots 0 to 99 are loaded even though the arrays hold 250; a missing key reads back
 		// as 0, and negative stored values are clamped to 0.
 		for(k = 0; k < 100; k++){
-			pidx = k;
-            tstr = "RecordTimeC"+ret+"_"+pidx;
+            tstr = "RecordTimeC"+ret+"_"+k;
             RecordTime[k] = PlayerPrefs.GetFloat(tstr);
 			if(RecordTime[k] <= 0) RecordTime[k] = 0;
-            tstr = "RecordCountC" + ret + "_" + pidx;
+            tstr = "RecordCountC" + ret + "_" + k;
             RecordCount[k] = PlayerPrefs.GetInt(tstr);
 			if(RecordCount[k] <= 0) RecordCount[k] = 0;
 		}
@@ -254,8 +250,7 @@ public class LevelType2Script : MonoBehaviour {
 		if(CheckRayTime > 0) return;
 		if(Input.GetMouseButtonDown(0)){
 			Vector3 p = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			Vector2 pos = new Vector2(p.x, p.y);
-			int i = GetTouchObjXY(pos.x, pos.y);
+			int i = GetTouchObjXY(p.x, p.y);
 			if(i >= 1){
                 MenuScript.SelLevel = SelLevel;
                 Debug.Log("LoadLevel MainGame  " + SelLevel); 
@@ -268,10 +263,7 @@ public class LevelType2Script : MonoBehaviour {
 	}
 
 	void InitPanel(){
-		GameObject obj;
-		string lvl;
-		lvl = "UiPanel/Message";
-		obj = GameObject.Find(lvl);
+		GameObject obj = GameObject.Find("UiPanel/Message");
 		UiMessage = obj.GetComponent<Text>();
 		UiMessage.text = string.Empty;
 	}

@@ -413,9 +413,6 @@ public class MakeCube : MonoBehaviour
 		{
 			
 			c = amount / 4;
-			// d is not used in this branch.
-			d = amount - c;
-			d = d / 2;
 			for(i=0;i<c;i++)
 			{
 				TabDefBuf[b++] = yyyy[i];
@@ -926,8 +923,7 @@ public class MakeCube : MonoBehaviour
 					//fade out...
 					if(ExtObjectTime[i] < 0.4f)
 					{
-						Vector4 vvv = new Vector4( 0 , 0 , 0 , 0 );
-						vvv = ExtObject[i].GetComponent<Renderer>().material.color;
+						Vector4 vvv = ExtObject[i].GetComponent<Renderer>().material.color;
 						vvv.w -= 0.03f;
 						ExtObject[i].GetComponent<Renderer>().material.color = vvv;
 					}
@@ -1743,7 +1739,6 @@ public class MakeCube : MonoBehaviour
 			{ 3,1}, {-3,1}, {-3,1}, { 3,1}, 
 			{ 3,2}, {-3,2}, {-3,-2}, { 3,-2} };
 		
-		ret = 0;
 		for(k=0;k<DefMaxZ;k++)
 		{
 			if(k != SelectOneOnlyZ || childCubeObjIdx[SelectOneOnlyX,SelectOneOnlyY,k] <= 0) continue;
@@ -1795,14 +1790,12 @@ public class MakeCube : MonoBehaviour
 		Object obj;
 		
 		float x,y,z;
-		int dup = 0;
-		if(childCubeObjLoc[enPairHitX1 , enPairHitY1 , enPairHitZ1 ] == 64) dup = 1;
 		//Show Cube Mask...
 		if(childCubeHint0 != null)
 		{
 			Destroy(childCubeHint0);
 		}
-		dup = 0;
+		int dup = 0;
 		if(childCubeObjLoc[enPairHitX1 , enPairHitY1 , enPairHitZ1 ] == 64) dup = 1;
 		x = CalcLocPointX(enPairHitX1 , enPairHitZ1 , dup);
 		y = CalcLocPointY(enPairHitY1);
@@ -1897,7 +1890,7 @@ public class MakeCube : MonoBehaviour
 	/// </summary>
 	int MaskCanbeSelect()
 	{
-		int ret = 00;
+		int ret = 0;
 		
 		int i,j,k;
 
@@ -2282,10 +2275,6 @@ void GetTouchedIndexXY(string str)
 	int indx4 = str.IndexOf(':',indx3+1);
 	
 
-	SS = str.Substring(0,indx1);
-	SS = str.Substring(indx1+1);
-	
-	
 	SS = str.Substring(indx2+1);
 	// Subtracting 0x30 turns an ASCII digit into its value, e.g. "13:" gives 1*10+3 = 13.
 	int num1 = SS[0] - 0x30;

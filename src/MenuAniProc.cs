@@ -60,7 +60,6 @@ public class MenuAniProc : MonoBehaviour
 	void CreateLevel(int val)
 	{
 		CopyLevelBuffer(val);
-		string ss = gameObject.name;
 		CreateCube(0);
 	}
 
@@ -224,7 +223,6 @@ public class MenuAniProc : MonoBehaviour
 		Object gameCreate = null;
 		int m = 0;
 
-		m = 0;
 		for(w=0;w<DefMaxZ;w++)
 		{
 			

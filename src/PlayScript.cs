@@ -430,7 +430,6 @@ public class PlayScript : MonoBehaviour {
 			
 			CheckTouchTime1 = -1f;
 		
-			StepCount = 1f;
 			EnableTouchFlag = true;
 			StartRunFlag = true;
 			StepCount = -1;
@@ -445,7 +444,6 @@ public class PlayScript : MonoBehaviour {
 			CreateFinalDialog();
 			GameOverType = 3;
 			
-			StepCount = 1;
 			StepCount = -1;
 			RunStep++;
 			WriteRecord(BoxStyle,SelLevel0,CurrentRunTime);
@@ -813,16 +811,11 @@ public class PlayScript : MonoBehaviour {
 		Vector3 pos = new Vector3(100,200,200);
 		
 
-		Object pBangReceiverPrefab = null;
-		
-		pBangReceiverPrefab = Resources.Load("Dialog/FinalDialog1");
-		
-		
-		pos.Set(100f,200f,200f);
+		Object finalDialogPrefab = Resources.Load("Dialog/FinalDialog1");
 		
 
 		quatAng.eulerAngles = new Vector3(0,0,0);
-		FinalDialog = Instantiate(pBangReceiverPrefab, pos, Quaternion.identity) as GameObject;
+		FinalDialog = Instantiate(finalDialogPrefab, pos, Quaternion.identity) as GameObject;
 		 
 		Menu1Cam = GameObject.Find("Menu1Camera").GetComponent<Camera>();
 		
@@ -909,7 +902,7 @@ public class PlayScript : MonoBehaviour {
 		
 		if(RecordTime >= 5f) {
 			System.TimeSpan span = System.TimeSpan.FromSeconds(RecordTime);
-			RecordTimeString = "" + string.Format("{0:D2}:{1:D2}",span.Hours * 60 + span.Minutes , span.Seconds);
+			RecordTimeString = string.Format("{0:D2}:{1:D2}",span.Hours * 60 + span.Minutes , span.Seconds);
 			
 			RecordCountString = "" + RecordCount;
 		} else {
