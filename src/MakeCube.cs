@@ -366,7 +366,7 @@ public class MakeCube : MonoBehaviour
 	{
 		int i,w;
 		int a,b,c,d;
-		int[] yyyy = new int[42];
+		int[] faces = new int[42];
 		
 		//Set Dimension Start...
 
@@ -374,20 +374,20 @@ public class MakeCube : MonoBehaviour
 		{
 			for(i=0;i<34;i++)
 			{
-				yyyy[i] = TabDefInitDim[i];
+				faces[i] = TabDefInitDim[i];
 			}
 		}
 		else if(MenuScript.SelStyle == 1)
 		{
 			for(i=0;i<34;i++)
 			{
-				yyyy[i] = TabDefInitFr[i];
+				faces[i] = TabDefInitFr[i];
 			}
 		}
 		else{
 			for(i=0;i<34;i++)
 			{
-				yyyy[i] = TabDefInitMj[i];
+				faces[i] = TabDefInitMj[i];
 			}
 		}
 	
@@ -399,9 +399,9 @@ public class MakeCube : MonoBehaviour
 			//for Random Pos test...
 			a = UnityEngine.Random.Range(0,34);	
 			b = UnityEngine.Random.Range(0,34);	
-			w = yyyy[a];	
-			yyyy[a] = yyyy[b];	
-			yyyy[b] = w;	
+			w = faces[a];	
+			faces[a] = faces[b];	
+			faces[b] = w;	
 		}
 		
 		b = 0;
@@ -415,16 +415,16 @@ public class MakeCube : MonoBehaviour
 			c = amount / 4;
 			for(i=0;i<c;i++)
 			{
-				TabDefBuf[b++] = yyyy[i];
-				TabDefBuf[b++] = yyyy[i];
-				TabDefBuf[b++] = yyyy[i];
-				TabDefBuf[b++] = yyyy[i];
+				TabDefBuf[b++] = faces[i];
+				TabDefBuf[b++] = faces[i];
+				TabDefBuf[b++] = faces[i];
+				TabDefBuf[b++] = faces[i];
 			}
 			// A count not divisible by four ends with one pair of the next face, e.g. 142 gives 35
 			// quads and one pair.
 			if(amount % 4 != 0){
-				TabDefBuf[b++] = yyyy[i];
-				TabDefBuf[b++] = yyyy[i];
+				TabDefBuf[b++] = faces[i];
+				TabDefBuf[b++] = faces[i];
 			}
 		}
 		else if(amount <= 204)
@@ -434,15 +434,15 @@ public class MakeCube : MonoBehaviour
 			d = d / 2;
 			for(i=0;i<34;i++)
 			{
-				TabDefBuf[b++] = yyyy[i];
-				TabDefBuf[b++] = yyyy[i];
-				TabDefBuf[b++] = yyyy[i];
-				TabDefBuf[b++] = yyyy[i];
+				TabDefBuf[b++] = faces[i];
+				TabDefBuf[b++] = faces[i];
+				TabDefBuf[b++] = faces[i];
+				TabDefBuf[b++] = faces[i];
 			}
 			for(i=0;i<d;i++)
 			{
-				TabDefBuf[b++] = yyyy[i];
-				TabDefBuf[b++] = yyyy[i];
+				TabDefBuf[b++] = faces[i];
+				TabDefBuf[b++] = faces[i];
 			}
 		}
 		else if(amount <= 272)
@@ -452,17 +452,17 @@ public class MakeCube : MonoBehaviour
 			d = d / 2;
 			for(i=0;i<34;i++)
 			{
-				TabDefBuf[b++] = yyyy[i];
-				TabDefBuf[b++] = yyyy[i];
-				TabDefBuf[b++] = yyyy[i];
-				TabDefBuf[b++] = yyyy[i];
-				TabDefBuf[b++] = yyyy[i];
-				TabDefBuf[b++] = yyyy[i];
+				TabDefBuf[b++] = faces[i];
+				TabDefBuf[b++] = faces[i];
+				TabDefBuf[b++] = faces[i];
+				TabDefBuf[b++] = faces[i];
+				TabDefBuf[b++] = faces[i];
+				TabDefBuf[b++] = faces[i];
 			}
 			for(i=0;i<d;i++)
 			{
-				TabDefBuf[b++] = yyyy[i];
-				TabDefBuf[b++] = yyyy[i];
+				TabDefBuf[b++] = faces[i];
+				TabDefBuf[b++] = faces[i];
 			}
 		}
 		else
@@ -534,7 +534,7 @@ public class MakeCube : MonoBehaviour
 		int i,ii,jj,kk;
 		int a,d,e;
 		
-		int[,,] reary = new int[32,14,12];
+		int[,,] readLoc = new int[32,14,12];
 		int Count;
 
 		for(kk=0;kk<12;kk++)
@@ -543,7 +543,7 @@ public class MakeCube : MonoBehaviour
 		{
 		for(ii=0;ii<32;ii++)
 		{
-			reary[ii,jj,kk] = 0;
+			readLoc[ii,jj,kk] = 0;
 			childCubeObjLoc[ii,jj,kk] = 0;
 		}
 		}
@@ -551,7 +551,7 @@ public class MakeCube : MonoBehaviour
 
 		d=0;
 		e=0;
-        int frac = 0;
+        int layers = 0;
 		
 		ii = 1;
 		jj=1;
@@ -578,19 +578,19 @@ public class MakeCube : MonoBehaviour
 					jj=1;
 				break;
 				case 'z' :
-					frac = kk;
+					layers = kk;
 					// Setting i past the limit leaves the scan at the 'z' terminator.
 					i=9999;
 				break;
 				case '#' :
 					
-					reary[ii,jj,kk] = a;  
+					readLoc[ii,jj,kk] = a;  
 					Count++;
 					ii++;
 				break;			
 				case '@' :
 					
-					reary[ii,jj,kk] = a;  
+					readLoc[ii,jj,kk] = a;  
 					Count++;
 					ii++;
 				break;	
@@ -606,7 +606,7 @@ public class MakeCube : MonoBehaviour
 		DefMaxY = e+1;
 		// The layer count is the number of '/' separators before 'z', so every layer, including
 		// the last, must end with '/'.
-		DefMaxZ = frac;
+		DefMaxZ = layers;
 		CardAmount = Count;
 		
 		Debug.Log("File Max " + DefMaxX + " " +DefMaxY + " " +DefMaxZ + " " +CardDefAmount);
@@ -619,7 +619,7 @@ public class MakeCube : MonoBehaviour
 				{
 					// Rows are flipped so that the first text row ends up at the top of the screen
 					// (highest Y).
-					childCubeObjLoc[ii,jj,kk] = reary[ii, DefMaxY-jj, kk];
+					childCubeObjLoc[ii,jj,kk] = readLoc[ii, DefMaxY-jj, kk];
 				}
 			}
 		}
@@ -633,7 +633,7 @@ public class MakeCube : MonoBehaviour
 		int a,d,e;
 		int Count;
 		
-		int[,,] reary = new int[32,14,12];
+		int[,,] readLoc = new int[32,14,12];
 			
 		for(kk=0;kk<12;kk++)
 		{
@@ -641,7 +641,7 @@ public class MakeCube : MonoBehaviour
 		{
 		for(ii=0;ii<32;ii++)
 		{
-			reary[ii,jj,kk] = 0;
+			readLoc[ii,jj,kk] = 0;
 			childCubeObjLoc[ii,jj,kk] = 0;
 		}
 		}
@@ -649,7 +649,7 @@ public class MakeCube : MonoBehaviour
 
 		d=0;
 		e=0;
-		int frac = 0;
+		int layers = 0;
 		
 		ii = 1;
 		jj=1;
@@ -676,18 +676,18 @@ public class MakeCube : MonoBehaviour
 					jj=1;
 				break;
 				case 'z' :
-					frac = kk;
+					layers = kk;
 					i=9999;
 				break;
 				case '#' :
 					
-					reary[ii,jj,kk] = a;  
+					readLoc[ii,jj,kk] = a;  
 					Count++;
 					ii++;
 				break;			
 				case '@' :
 					
-					reary[ii,jj,kk] = a;  
+					readLoc[ii,jj,kk] = a;  
 					Count++;
 					ii++;
 				break;	
@@ -702,7 +702,7 @@ public class MakeCube : MonoBehaviour
 		CardAmount = Count;
 		DefMaxX = d+1;
 		DefMaxY = e+1;
-		DefMaxZ = frac;
+		DefMaxZ = layers;
 		
 		for(kk=0; kk < DefMaxZ ; kk++)
 		{
@@ -710,7 +710,7 @@ public class MakeCube : MonoBehaviour
 			{
 				for(ii=0; ii < DefMaxX ; ii++)
 				{
-					childCubeObjLoc[ii,jj,kk] = reary[ii, DefMaxY-jj, kk];
+					childCubeObjLoc[ii,jj,kk] = readLoc[ii, DefMaxY-jj, kk];
 				}
 			}
 		}
@@ -722,7 +722,7 @@ public class MakeCube : MonoBehaviour
 		int a,d,e;
 		int Count;
 		
-		int[,,] reary = new int[32,14,12];
+		int[,,] readLoc = new int[32,14,12];
 			
 		for(kk=0;kk<12;kk++)
 		{
@@ -730,7 +730,7 @@ public class MakeCube : MonoBehaviour
 		{
 		for(ii=0;ii<32;ii++)
 		{
-			reary[ii,jj,kk] = 0;
+			readLoc[ii,jj,kk] = 0;
 			childCubeObjLoc[ii,jj,kk] = 0;
 		}
 		}
@@ -738,7 +738,7 @@ public class MakeCube : MonoBehaviour
 
 		d=0;
 		e=0;
-		int frac = 0;
+		int layers = 0;
 		
 		ii = 1;
 		jj=1;
@@ -765,18 +765,18 @@ public class MakeCube : MonoBehaviour
 					jj=1;
 				break;
 				case 'z' :
-					frac = kk;
+					layers = kk;
 					i=9999;
 				break;
 				case '#' :
 					
-					reary[ii,jj,kk] = a;  
+					readLoc[ii,jj,kk] = a;  
 					Count++;
 					ii++;
 				break;			
 				case '@' :
 					
-					reary[ii,jj,kk] = a;  
+					readLoc[ii,jj,kk] = a;  
 					Count++;
 					ii++;
 				break;	
@@ -791,7 +791,7 @@ public class MakeCube : MonoBehaviour
 		CardAmount = Count;
 		DefMaxX = d+1;
 		DefMaxY = e+1;
-		DefMaxZ = frac;
+		DefMaxZ = layers;
 		
 		for(kk=0; kk < DefMaxZ ; kk++)
 		{
@@ -799,7 +799,7 @@ public class MakeCube : MonoBehaviour
 			{
 				for(ii=0; ii < DefMaxX ; ii++)
 				{
-					childCubeObjLoc[ii,jj,kk] = reary[ii, DefMaxY-jj, kk];
+					childCubeObjLoc[ii,jj,kk] = readLoc[ii, DefMaxY-jj, kk];
 				}
 			}
 		}
@@ -810,7 +810,7 @@ public class MakeCube : MonoBehaviour
 		int a,d,e;
 		int Count;
 		
-		int[,,] reary = new int[32,14,12];
+		int[,,] readLoc = new int[32,14,12];
 			
 		for(kk=0;kk<12;kk++)
 		{
@@ -818,7 +818,7 @@ public class MakeCube : MonoBehaviour
 		{
 		for(ii=0;ii<32;ii++)
 		{
-			reary[ii,jj,kk] = 0;
+			readLoc[ii,jj,kk] = 0;
 			childCubeObjLoc[ii,jj,kk] = 0;
 		}
 		}
@@ -826,7 +826,7 @@ public class MakeCube : MonoBehaviour
 
 		d=0;
 		e=0;
-		int frac = 0;
+		int layers = 0;
 		
 		ii = 1;
 		jj=1;
@@ -853,18 +853,18 @@ public class MakeCube : MonoBehaviour
 					jj=1;
 				break;
 				case 'z' :
-					frac = kk;
+					layers = kk;
 					i=9999;
 				break;
 				case '#' :
 					
-					reary[ii,jj,kk] = a;  
+					readLoc[ii,jj,kk] = a;  
 					Count++;
 					ii++;
 				break;			
 				case '@' :
 					
-					reary[ii,jj,kk] = a;  
+					readLoc[ii,jj,kk] = a;  
 					Count++;
 					ii++;
 				break;	
@@ -879,7 +879,7 @@ public class MakeCube : MonoBehaviour
 		CardAmount = Count;
 		DefMaxX = d+1;
 		DefMaxY = e+1;
-		DefMaxZ = frac;
+		DefMaxZ = layers;
 		
 		for(kk=0; kk < DefMaxZ ; kk++)
 		{
@@ -887,7 +887,7 @@ public class MakeCube : MonoBehaviour
 			{
 				for(ii=0; ii < DefMaxX ; ii++)
 				{
-					childCubeObjLoc[ii,jj,kk] = reary[ii, DefMaxY-jj, kk];
+					childCubeObjLoc[ii,jj,kk] = readLoc[ii, DefMaxY-jj, kk];
 				}
 			}
 		}
@@ -923,9 +923,9 @@ public class MakeCube : MonoBehaviour
 					//fade out...
 					if(ExtObjectTime[i] < 0.4f)
 					{
-						Vector4 vvv = ExtObject[i].GetComponent<Renderer>().material.color;
-						vvv.w -= 0.03f;
-						ExtObject[i].GetComponent<Renderer>().material.color = vvv;
+						Vector4 color = ExtObject[i].GetComponent<Renderer>().material.color;
+						color.w -= 0.03f;
+						ExtObject[i].GetComponent<Renderer>().material.color = color;
 					}
 				}
 			}
@@ -1219,10 +1219,10 @@ public class MakeCube : MonoBehaviour
 		}
 
 
-		int j0;
+		int face;
 		int kk;
 		int ii = 0;
-		string nnn;
+		string faceName;
 		
 		for(k=0; k < DefMaxZ ; k++)
 		{
@@ -1243,18 +1243,18 @@ public class MakeCube : MonoBehaviour
 					y = CalcLocPointY(j);
 					x = CalcLocPointZ(k);	
    
-					j0 = TabDefBuf[ii];
+					face = TabDefBuf[ii];
 					
-					nnn = "";
+					faceName = "";
 					
 					if(MenuScript.SelStyle == 2)
 					{
 	
 						for(kk=0;kk<34;kk++)
 						{
-							if(TabDefInitDim[kk] == j0)
+							if(TabDefInitDim[kk] == face)
 							{
-								nnn = TabDefNameDim[kk];
+								faceName = TabDefNameDim[kk];
 								break;
 							}
 						}
@@ -1264,9 +1264,9 @@ public class MakeCube : MonoBehaviour
 	
 						for(kk=0;kk<34;kk++)
 						{
-							if(TabDefInitFr[kk] == j0)
+							if(TabDefInitFr[kk] == face)
 							{
-								nnn = TabDefNameFr[kk];
+								faceName = TabDefNameFr[kk];
 								break;
 							}
 						}
@@ -1275,9 +1275,9 @@ public class MakeCube : MonoBehaviour
 					{
 						for(kk=0;kk<34;kk++)
 						{
-							if(TabDefInitMj[kk] == j0)
+							if(TabDefInitMj[kk] == face)
 							{
-								nnn = TabDefNameMj[kk];
+								faceName = TabDefNameMj[kk];
 								break;
 							}
 						}
@@ -1285,7 +1285,7 @@ public class MakeCube : MonoBehaviour
 					
 				
 					pos = new Vector3(z, y, x);
-					obj = Resources.Load (nnn);
+					obj = Resources.Load (faceName);
 					
 					quatAng.eulerAngles = new Vector3 (0f,180f,0f);
 					// Object indices start at 1 so that 0 and -1 in childCubeObjIdx can mean "no
@@ -1301,7 +1301,7 @@ public class MakeCube : MonoBehaviour
 					
 					childCubeObjOrgPos[i,j,k] = pos;
 					childCubeObjIdx[i,j,k] = ii+1;
-					childCubeObjType[i,j,k] = j0;
+					childCubeObjType[i,j,k] = face;
 
 					ii++;
 					if(ii >= CardDefAmount)
@@ -1966,18 +1966,18 @@ public class MakeCube : MonoBehaviour
 	{
 		// Layer selz+1 is read directly, so the grids keep spare layers above the top one for this
 		// lookup.
-		int aaa = selz+1;
+		int upZ = selz+1;
 			if(childCubeObjLoc[selx,sely,selz] == 64)
 			{
-				if(childCubeObjLoc[selx,sely,aaa] == 64 && childCubeObjIdx[selx,sely,aaa] > 0) 
+				if(childCubeObjLoc[selx,sely,upZ] == 64 && childCubeObjIdx[selx,sely,upZ] > 0) 
 				{
 					return false;
 				}
-				if(childCubeObjLoc[selx,sely,aaa] != 64 && childCubeObjIdx[selx,sely,aaa] > 0) 
+				if(childCubeObjLoc[selx,sely,upZ] != 64 && childCubeObjIdx[selx,sely,upZ] > 0) 
 				{
 					return false;
 				}
-				if(selx > 0 && childCubeObjLoc[selx-1,sely,aaa] != 64 && childCubeObjIdx[selx-1,sely,aaa] > 0) 
+				if(selx > 0 && childCubeObjLoc[selx-1,sely,upZ] != 64 && childCubeObjIdx[selx-1,sely,upZ] > 0) 
 				{
 					return false;
 				}
@@ -1985,15 +1985,15 @@ public class MakeCube : MonoBehaviour
 			}else
 			{		
 				//normal normal...
-				if(childCubeObjLoc[selx,sely,aaa] != 64 && childCubeObjIdx[selx,sely,aaa] > 0) 
+				if(childCubeObjLoc[selx,sely,upZ] != 64 && childCubeObjIdx[selx,sely,upZ] > 0) 
 				{
 					return false;
 				}
-				if(childCubeObjLoc[selx,sely,aaa] == 64 && childCubeObjIdx[selx,sely,aaa] > 0) 
+				if(childCubeObjLoc[selx,sely,upZ] == 64 && childCubeObjIdx[selx,sely,upZ] > 0) 
 				{
 					return false;
 				}
-				if(childCubeObjLoc[selx+1,sely,aaa] == 64 && childCubeObjIdx[selx+1,sely,aaa] > 0) 
+				if(childCubeObjLoc[selx+1,sely,upZ] == 64 && childCubeObjIdx[selx+1,sely,upZ] > 0) 
 				{
 					return false;
 				}
@@ -2005,20 +2005,20 @@ public class MakeCube : MonoBehaviour
 
 	bool CheckOneCanbeSelect(int selx,int sely,int selz,int selc)
 	{
-		int aaa = selz+1;
+		int upZ = selz+1;
 			// Tiles marked '@' (64) sit half a step left, so the tile above-left can cover them;
 			// plain tiles are instead covered from above-right by a half-offset tile.
 			if(childCubeObjLoc[selx,sely,selz] == 64)
 			{
-				if(childCubeObjLoc[selx,sely,aaa] == 64 && childCubeObjIdx[selx,sely,aaa] > 0) 
+				if(childCubeObjLoc[selx,sely,upZ] == 64 && childCubeObjIdx[selx,sely,upZ] > 0) 
 				{
 					return false;
 				}
-				if(childCubeObjLoc[selx,sely,aaa] != 64 && childCubeObjIdx[selx,sely,aaa] > 0) 
+				if(childCubeObjLoc[selx,sely,upZ] != 64 && childCubeObjIdx[selx,sely,upZ] > 0) 
 				{
 					return false;
 				}
-				if(childCubeObjLoc[selx-1,sely,aaa] != 64 && childCubeObjIdx[selx-1,sely,aaa] > 0) 
+				if(childCubeObjLoc[selx-1,sely,upZ] != 64 && childCubeObjIdx[selx-1,sely,upZ] > 0) 
 				{
 					return false;
 				}
@@ -2026,15 +2026,15 @@ public class MakeCube : MonoBehaviour
 			}else
 			{		
 				//normal normal...
-				if(childCubeObjLoc[selx,sely,aaa] != 64 && childCubeObjIdx[selx,sely,aaa] > 0) 
+				if(childCubeObjLoc[selx,sely,upZ] != 64 && childCubeObjIdx[selx,sely,upZ] > 0) 
 				{
 					return false;
 				}
-				if(childCubeObjLoc[selx,sely,aaa] == 64 && childCubeObjIdx[selx,sely,aaa] > 0) 
+				if(childCubeObjLoc[selx,sely,upZ] == 64 && childCubeObjIdx[selx,sely,upZ] > 0) 
 				{
 					return false;
 				}
-				if(childCubeObjLoc[selx+1,sely,aaa] == 64 && childCubeObjIdx[selx+1,sely,aaa] > 0) 
+				if(childCubeObjLoc[selx+1,sely,upZ] == 64 && childCubeObjIdx[selx+1,sely,upZ] > 0) 
 				{
 					return false;
 				}
@@ -2140,7 +2140,7 @@ public class MakeCube : MonoBehaviour
 		//for control dob...
 		int RetCh;
 		int idx;
-		bool resul;
+		bool result;
 		
 		GameObject GO = GameObject.Find(str);
 		Vector3 pos = GO.transform.position;
@@ -2153,8 +2153,8 @@ public class MakeCube : MonoBehaviour
 		
 		GetTouchedIndexXY(str);
 
-		resul = CheckOneCanbeSelect(TouchLocXR,TouchLocYR,TouchLocZR, SeledCount);
-		if(resul == false) return;
+		result = CheckOneCanbeSelect(TouchLocXR,TouchLocYR,TouchLocZR, SeledCount);
+		if(result == false) return;
 		
 		HideHint();
 
@@ -2164,7 +2164,7 @@ public class MakeCube : MonoBehaviour
 			ShowHintTime = 0.3f; 
 		}
 		
-		bool eeee = false;
+		bool selectFirst = false;
 		
 		if(SeledCount == 1)
 		{
@@ -2180,7 +2180,7 @@ public class MakeCube : MonoBehaviour
 			// A different face replaces the first selection instead of clearing it.
 			if(childCubeObjType[TouchLocX0,TouchLocY0,TouchLocZ0] != childCubeObjType[TouchLocX1,TouchLocY1,TouchLocZ1])
 			{
-				eeee = true;
+				selectFirst = true;
 			}
 			else
 			{
@@ -2232,9 +2232,9 @@ public class MakeCube : MonoBehaviour
 			}
 		}
 
-		if(SeledCount == 0 )eeee= true;
+		if(SeledCount == 0 )selectFirst= true;
 	
-		if(eeee == true)
+		if(selectFirst == true)
 		{
 				//First One Seleced Object...
 				

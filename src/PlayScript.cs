@@ -104,7 +104,7 @@ public class PlayScript : MonoBehaviour {
 	
 	Touch ScrTouch0;
 	Touch ScrTouch1;
-	float ScrTouchDistanceo;
+	float ScrTouchDistanceOld;
 	Touch ScrTouchDistance;
 	
 	Vector3 initialTouch0Position   = new Vector3();
@@ -492,11 +492,11 @@ public class PlayScript : MonoBehaviour {
 			float touchsDistance0 = Vector3.Distance(ScrTouch0.position, ScrTouch1.position);
 			// A new pinch starts from its own distance.
 			if(!ScrZoom) {
-				ScrTouchDistanceo = touchsDistance0;
+				ScrTouchDistanceOld = touchsDistance0;
 				ScrZoom = true;
 			}
 			
-			ScrTouchDistanceDx = touchsDistance0 - ScrTouchDistanceo;
+			ScrTouchDistanceDx = touchsDistance0 - ScrTouchDistanceOld;
             limit1 = 1.85f;
 			// Changes under 1.85 px are ignored as jitter. The stored distance only moves when
 			// this limit is passed, so a slow pinch still adds up until it crosses it.
@@ -513,7 +513,7 @@ public class PlayScript : MonoBehaviour {
 					ProtectCameraFromWallClip.closestDistance1 -= ScrTouchDistanceDx/200;
 				}
 				
-				ScrTouchDistanceo = touchsDistance0;
+				ScrTouchDistanceOld = touchsDistance0;
 				initialTouch0Position = ScrTouch0.position;
 				initialTouch1Position = ScrTouch1.position;
 		
