@@ -1610,7 +1610,7 @@ public class MakeCube : MonoBehaviour
 					if(temp <= 0)continue;
 			
 					int dup = 0;
-					if(childCubeObjLoc[ii,jj,kk] == 64) dup = 1;
+					if(childCubeObjLoc[ii,jj,kk] == '@') dup = 1;
 					
 					z = CalcLocPointX(ii,kk,dup);
 					y = CalcLocPointY(jj);
@@ -1665,7 +1665,7 @@ public class MakeCube : MonoBehaviour
 						if(temp <= 0)continue;
 						
 						int dup = 0;
-						if(childCubeObjLoc[cx,cy,cz]== 64) dup = 1;
+						if(childCubeObjLoc[cx,cy,cz]== '@') dup = 1;
 						
 						posX = CalcLocPointX(cx , cz , dup);
 						posY = CalcLocPointY(cy);
@@ -1796,7 +1796,7 @@ public class MakeCube : MonoBehaviour
 			Destroy(childCubeHint0);
 		}
 		int dup = 0;
-		if(childCubeObjLoc[enPairHitX1 , enPairHitY1 , enPairHitZ1 ] == 64) dup = 1;
+		if(childCubeObjLoc[enPairHitX1 , enPairHitY1 , enPairHitZ1 ] == '@') dup = 1;
 		x = CalcLocPointX(enPairHitX1 , enPairHitZ1 , dup);
 		y = CalcLocPointY(enPairHitY1);
 		z = CalcLocPointZ(enPairHitZ1);
@@ -1826,7 +1826,7 @@ public class MakeCube : MonoBehaviour
 			Destroy(childCubeHint1);
 		}
 		dup = 0;
-		if(childCubeObjLoc[enPairHitX2 , enPairHitY2 , enPairHitZ2 ] == 64) dup = 1;
+		if(childCubeObjLoc[enPairHitX2 , enPairHitY2 , enPairHitZ2 ] == '@') dup = 1;
 		x = CalcLocPointX(enPairHitX2 , enPairHitZ2 , dup);
 		y = CalcLocPointY(enPairHitY2);
 		z = CalcLocPointZ(enPairHitZ2);
@@ -1967,17 +1967,17 @@ public class MakeCube : MonoBehaviour
 		// Layer selz+1 is read directly, so the grids keep spare layers above the top one for this
 		// lookup.
 		int upZ = selz+1;
-			if(childCubeObjLoc[selx,sely,selz] == 64)
+			if(childCubeObjLoc[selx,sely,selz] == '@')
 			{
-				if(childCubeObjLoc[selx,sely,upZ] == 64 && childCubeObjIdx[selx,sely,upZ] > 0) 
+				if(childCubeObjLoc[selx,sely,upZ] == '@' && childCubeObjIdx[selx,sely,upZ] > 0) 
 				{
 					return false;
 				}
-				if(childCubeObjLoc[selx,sely,upZ] != 64 && childCubeObjIdx[selx,sely,upZ] > 0) 
+				if(childCubeObjLoc[selx,sely,upZ] != '@' && childCubeObjIdx[selx,sely,upZ] > 0) 
 				{
 					return false;
 				}
-				if(selx > 0 && childCubeObjLoc[selx-1,sely,upZ] != 64 && childCubeObjIdx[selx-1,sely,upZ] > 0) 
+				if(selx > 0 && childCubeObjLoc[selx-1,sely,upZ] != '@' && childCubeObjIdx[selx-1,sely,upZ] > 0) 
 				{
 					return false;
 				}
@@ -1985,15 +1985,15 @@ public class MakeCube : MonoBehaviour
 			}else
 			{		
 				//normal normal...
-				if(childCubeObjLoc[selx,sely,upZ] != 64 && childCubeObjIdx[selx,sely,upZ] > 0) 
+				if(childCubeObjLoc[selx,sely,upZ] != '@' && childCubeObjIdx[selx,sely,upZ] > 0) 
 				{
 					return false;
 				}
-				if(childCubeObjLoc[selx,sely,upZ] == 64 && childCubeObjIdx[selx,sely,upZ] > 0) 
+				if(childCubeObjLoc[selx,sely,upZ] == '@' && childCubeObjIdx[selx,sely,upZ] > 0) 
 				{
 					return false;
 				}
-				if(childCubeObjLoc[selx+1,sely,upZ] == 64 && childCubeObjIdx[selx+1,sely,upZ] > 0) 
+				if(childCubeObjLoc[selx+1,sely,upZ] == '@' && childCubeObjIdx[selx+1,sely,upZ] > 0) 
 				{
 					return false;
 				}
@@ -2006,19 +2006,19 @@ public class MakeCube : MonoBehaviour
 	bool CheckOneCanbeSelect(int selx,int sely,int selz,int selc)
 	{
 		int upZ = selz+1;
-			// Tiles marked '@' (64) sit half a step left, so the tile above-left can cover them;
+			// Tiles marked '@' sit half a step left, so the tile above-left can cover them;
 			// plain tiles are instead covered from above-right by a half-offset tile.
-			if(childCubeObjLoc[selx,sely,selz] == 64)
+			if(childCubeObjLoc[selx,sely,selz] == '@')
 			{
-				if(childCubeObjLoc[selx,sely,upZ] == 64 && childCubeObjIdx[selx,sely,upZ] > 0) 
+				if(childCubeObjLoc[selx,sely,upZ] == '@' && childCubeObjIdx[selx,sely,upZ] > 0) 
 				{
 					return false;
 				}
-				if(childCubeObjLoc[selx,sely,upZ] != 64 && childCubeObjIdx[selx,sely,upZ] > 0) 
+				if(childCubeObjLoc[selx,sely,upZ] != '@' && childCubeObjIdx[selx,sely,upZ] > 0) 
 				{
 					return false;
 				}
-				if(childCubeObjLoc[selx-1,sely,upZ] != 64 && childCubeObjIdx[selx-1,sely,upZ] > 0) 
+				if(childCubeObjLoc[selx-1,sely,upZ] != '@' && childCubeObjIdx[selx-1,sely,upZ] > 0) 
 				{
 					return false;
 				}
@@ -2026,15 +2026,15 @@ public class MakeCube : MonoBehaviour
 			}else
 			{		
 				//normal normal...
-				if(childCubeObjLoc[selx,sely,upZ] != 64 && childCubeObjIdx[selx,sely,upZ] > 0) 
+				if(childCubeObjLoc[selx,sely,upZ] != '@' && childCubeObjIdx[selx,sely,upZ] > 0) 
 				{
 					return false;
 				}
-				if(childCubeObjLoc[selx,sely,upZ] == 64 && childCubeObjIdx[selx,sely,upZ] > 0) 
+				if(childCubeObjLoc[selx,sely,upZ] == '@' && childCubeObjIdx[selx,sely,upZ] > 0) 
 				{
 					return false;
 				}
-				if(childCubeObjLoc[selx+1,sely,upZ] == 64 && childCubeObjIdx[selx+1,sely,upZ] > 0) 
+				if(childCubeObjLoc[selx+1,sely,upZ] == '@' && childCubeObjIdx[selx+1,sely,upZ] > 0) 
 				{
 					return false;
 				}
@@ -2276,24 +2276,24 @@ void GetTouchedIndexXY(string str)
 	
 
 	SS = str.Substring(indx2+1);
-	// Subtracting 0x30 turns an ASCII digit into its value, e.g. "13:" gives 1*10+3 = 13.
-	int num1 = SS[0] - 0x30;
+	// Subtracting '0' turns an ASCII digit into its value, e.g. "13:" gives 1*10+3 = 13.
+	int num1 = SS[0] - '0';
 	if(SS[1] >= '0' && SS[1] <= '9'){
-		num1 = num1 * 10 + (SS[1] - 0x30);
+		num1 = num1 * 10 + (SS[1] - '0');
 	}
 
 	SS = str.Substring(indx3+1);
-	int num2 = SS[0] - 0x30;
+	int num2 = SS[0] - '0';
 	if(SS[1] >= '0' && SS[1] <= '9'){
-		num2 = num2 * 10 + (SS[1] - 0x30);
+		num2 = num2 * 10 + (SS[1] - '0');
 	}
 
 	
 	SS = str.Substring(indx4+1);	 
-	int num3 = SS[0] - 0x30;
+	int num3 = SS[0] - '0';
 	// The last field ends the string, so its length is checked before the second digit is read.
 	if(SS.Length > 1 && (SS[1] >= '0' && SS[1] <= '9')){
-		num3 = num3 * 10 + (SS[1] - 0x30);
+		num3 = num3 * 10 + (SS[1] - '0');
 	}
 
 	
