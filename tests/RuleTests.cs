@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityStandardAssets.Cameras;
 using Xunit;
 
-// The rules, branches and limits that the jobs rest on.
+// The rules, branches and limits that the features rest on.
 public class RuleTests
 {
 	// Two free tiles, one pair.

@@ -6,8 +6,8 @@ using UnityEngine.UI;
 using UnityStandardAssets.Cameras;
 using Xunit;
 
-// One test a job of the game, each started as the example starts it.
-public class JobTests
+// One test a feature of the game, each started as the example starts it.
+public class FeatureTests
 {
 	[Fact]
 	public void MenuShowsTheSavedStyleAndItsButtonsWork()
